@@ -48,8 +48,9 @@ public class MenuController : MonoBehaviour
 
         ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.Default);
         RequestAds();
-        // Bus 1 is always marked unlocked, so there is always at least one playable bus.
+        // Bus 1 and level 1 are always marked unlocked, so there is always a playable bus and level.
         PlayerPrefs.SetInt("Bus1Unlocked", 1);
+        PlayerPrefs.SetInt("Level1Unlocked", 1);
         ShowTotalScoreOrCash();
         
     }

@@ -140,9 +140,8 @@ public class MenuTests
     }
 
     [Fact]
-    public void LevelSelectionDisablesLevelsWhoseFlagIsNotOne()
+    public void LevelSelectionEnablesTheFirstLevelAndDisablesLevelsWhoseFlagIsNotOne()
     {
-        PlayerPrefs.SetInt("Level1Unlocked", 1);
         PlayerPrefs.SetInt("Level2Unlocked", 2);
         MenuController menu = OpenBusSelection(1);
         menu.Play(2);

@@ -297,7 +297,7 @@ public class MenuController : MonoBehaviour
     public void ShowVideo()
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback =  AdCallbackhanler;
+        options.resultCallback =  AdCallbackHandler;
         StartCoroutine(ShowAdWhenReady(options));
     }
     IEnumerator ShowAdWhenReady(ShowOptions options)
@@ -317,7 +317,7 @@ public class MenuController : MonoBehaviour
             yield return null;
         }
     }
-    void AdCallbackhanler(ShowResult result)
+    void AdCallbackHandler(ShowResult result)
     {
         if(result==ShowResult.Finished)
         {

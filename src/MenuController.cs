@@ -347,10 +347,10 @@ public class MenuController : MonoBehaviour
     /// Stores the level number that UnlockLevel writes, so it has to be called before the video is
     /// watched.
     /// </summary>
-    public void LockName(int name)
+    public void LockName(int level)
     {
         audioMngr.playClickSound();
-        requestedLevelToUnlock = name;
+        requestedLevelToUnlock = level;
     }
     void UnlockLevel()
     {
